@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the newly selected pattern.
+/// </summary>
+public delegate void SendPattern(Pattern p);
