@@ -29,6 +29,11 @@ public class BuildManager : MonoBehaviour {
 
 	public Text appVersionText;
 
+	/// <summary>
+	/// Where the level files are downloaded from; the file name is appended to it.
+	/// </summary>
+	public string levelsUrl = "http://203.0.113.10/colortrouble/levels/";
+
     private void Start() {
 
 		buildPanel.SetActive( isBuildModeActive );
@@ -101,7 +106,7 @@ public class BuildManager : MonoBehaviour {
 
 		// The number is padded to at least three digits, so 7 becomes "_007.csv" and 1000 becomes
 		// "_1000.csv".
-		string csvUrl = "http://203.0.113.10/colortrouble/levels/_" + SaveLoadManager.getCustomLevel().ToString( "000" ) + ".csv";
+		string csvUrl = levelsUrl + "_" + SaveLoadManager.getCustomLevel().ToString( "000" ) + ".csv";
 		StartCoroutine( ApplyCSV( csvUrl ) );
 		// Both arrows stay off while the download runs; ApplyCSV turns them back on.
 		nextLevelButton.interactable = false;

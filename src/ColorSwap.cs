@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using MoreMountains.NiceVibrations;
 
 public class ColorSwap : MonoBehaviour {

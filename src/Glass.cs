@@ -1,4 +1,5 @@
 using UnityEngine;
+using MoreMountains.NiceVibrations;
 
 public class Glass : MonoBehaviour
 {
