@@ -244,11 +244,11 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		/// <summary> Fields that Unity would serialize: all of the engine's own, and public or [SerializeField] ones of scripts. </summary>
+		/// <summary> Fields that Unity would serialize: all of the engine's own, and the public ones of scripts. </summary>
 		static IEnumerable<FieldInfo> CopiedFields( Type type ) {
 			for( Type t = type; t != typeof( Component ); t = t.BaseType ) {
 				foreach( FieldInfo field in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) ) {
-					if( t.Assembly == typeof( Engine ).Assembly || field.IsPublic || field.IsDefined( typeof( SerializeField ) ) ) yield return field;
+					if( t.Assembly == typeof( Engine ).Assembly || field.IsPublic ) yield return field;
 				}
 			}
 		}

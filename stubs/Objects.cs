@@ -7,9 +7,6 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	[AttributeUsage( AttributeTargets.Field )]
-	public class SerializeField : Attribute { }
-
 	public class Object {
 		internal bool destroyed;
 		string objectName;
