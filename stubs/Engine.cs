@@ -37,14 +37,14 @@ namespace UnityEngine {
 			Time.deltaTime = frameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			AwakePending( Scene() );
-			foreach( MonoBehaviour script in Scripts() ) {
-				if( !script.started && script.enabled && !script.destroyed ) {
+			foreach( MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>() ) {
+				if( !script.started && script.enabled ) {
 					script.started = true;
 					if( Call( script, "Start", null ) is IEnumerator routine ) StartRoutine( script, routine, null );
 				}
 			}
 			Broadcast( "FixedUpdate" );
-			foreach( Rigidbody body in Scene().SelectMany( go => go.components ).OfType<Rigidbody>().ToList() ) {
+			foreach( Rigidbody body in Object.FindObjectsOfType<Rigidbody>() ) {
 				if( !body.isKinematic ) body.position += body.velocity * Time.deltaTime;
 			}
 			Broadcast( "Update" );
@@ -133,10 +133,8 @@ namespace UnityEngine {
 			return found;
 		}
 
-		static List<MonoBehaviour> Scripts() => Scene().SelectMany( go => go.components ).OfType<MonoBehaviour>().ToList();
-
 		static void Broadcast( string method ) {
-			foreach( MonoBehaviour script in Scripts() ) {
+			foreach( MonoBehaviour script in Object.FindObjectsOfType<MonoBehaviour>() ) {
 				if( script.enabled && !script.destroyed && script.gameObject.activeInHierarchy ) Call( script, method, null );
 			}
 		}
