@@ -153,6 +153,8 @@ public class BuildManager : MonoBehaviour {
 			csvText = www.text;
 			levelGenerator.destroyLevel();
 		}
+
+		www.Dispose();
 		
 	}
 

@@ -339,7 +339,7 @@ public static class ExtensionMethods {
 
 		while( timeDifference < time ) {
 			timeDifference += Time.deltaTime;
-			image.fillAmount = initialFill + fillDifference * timeDifference / time;
+			image.fillAmount = initialFill + fillDifference * Mathf.Clamp( timeDifference / time, 0f, 1f );
 			yield return new WaitForEndOfFrame();
 		}
 

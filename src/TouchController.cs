@@ -20,6 +20,13 @@ public class TouchController : MonoBehaviour
         rb.velocity = Vector2.zero;
     }
 
+    private void Update()
+    {
+        // A press is only seen on the rendered frame it begins, which may run no physics step.
+        if (Input.GetMouseButtonDown(0))
+            lastMousePos = Input.mousePosition;
+    }
+
     private void FixedUpdate()
     {
         if (inHole)

@@ -1,5 +1,5 @@
-// Stand-in for the Unity player loop: one call runs a frame (Awake, Start, FixedUpdate, a plain
-// velocity step for non-kinematic rigidbodies, Update, coroutines, OnGUI, end of frame, then the
+// Stand-in for the Unity player loop: one call runs a frame (Awake, Start, a FixedUpdate and a plain
+// velocity step for non-kinematic rigidbodies for each fixed time step due, Update, coroutines, OnGUI, end of frame, then the
 // destroys and the scene load asked for during the frame). Also Instantiate's copy and scene loads.
 using System;
 using System.Collections;
@@ -28,6 +28,7 @@ namespace UnityEngine {
 		static string sceneToLoad;
 		static bool inFrame;
 		static int frameCount;
+		static float physicsTime;
 
 		/// <summary> Runs one frame that lasts the given time in seconds. </summary>
 		public static void Step( float frameTime ) {
@@ -43,9 +44,11 @@ namespace UnityEngine {
 					if( Call( script, "Start", null ) is IEnumerator routine ) StartRoutine( script, routine, null );
 				}
 			}
-			Broadcast( "FixedUpdate" );
-			foreach( Rigidbody body in Object.FindObjectsOfType<Rigidbody>() ) {
-				if( !body.isKinematic ) body.position += body.velocity * Time.deltaTime;
+			for( physicsTime += Time.deltaTime; physicsTime >= Time.fixedDeltaTime; physicsTime -= Time.fixedDeltaTime ) {
+				Broadcast( "FixedUpdate" );
+				foreach( Rigidbody body in Object.FindObjectsOfType<Rigidbody>() ) {
+					if( !body.isKinematic ) body.position += body.velocity * Time.fixedDeltaTime;
+				}
 			}
 			Broadcast( "Update" );
 			Resume( false );
@@ -65,7 +68,7 @@ namespace UnityEngine {
 			routines.Clear();
 			toDestroy.Clear();
 			sceneToLoad = null;
-			Time.time = 0;
+			Time.time = physicsTime = 0;
 			Time.timeScale = 1;
 			PlayerPrefs.values.Clear();
 			Physics.ignored.Clear();

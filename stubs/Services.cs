@@ -14,6 +14,8 @@ namespace UnityEngine {
 		public static float deltaTime;
 		public static float unscaledDeltaTime;
 		public static float timeScale = 1;
+		/// <summary> The physics step; a frame shorter than it may run no FixedUpdate. </summary>
+		public static float fixedDeltaTime = 1 / 60f;
 	}
 
 	public static class Debug {
@@ -52,7 +54,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary> An HTTP GET; text is the body whatever the status, empty when nothing answers. </summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		static readonly HttpClient client = new HttpClient();
 		readonly Task<string> download;
 
@@ -71,6 +73,9 @@ namespace UnityEngine {
 
 		public bool isDone => download.IsCompleted;
 		public string text => isDone ? download.Result : "";
+
+		/// <summary> The download holds no native buffers here, so there is nothing to release. </summary>
+		public void Dispose() { }
 	}
 
 	public class WaitForSeconds {

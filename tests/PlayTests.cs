@@ -241,6 +241,15 @@ public class PlayTests {
 		touch.rb.velocity = Vector3.zero;
 		TestGame.Run( 1 / 60f );
 		Assert.Equal( Vector3.zero, touch.rb.velocity );
+
+		// A touch that begins on a frame with no physics step still measures from where it began.
+		touch.inHole = false;
+		Input.mousePosition = new Vector3( 100, 900, 0 );
+		Input.mouseButton = Input.mouseButtonDown = true;
+		Engine.Step( 1 / 120f );
+		Input.mousePosition = new Vector3( 200, 900, 0 );
+		Engine.Step( 1 / 120f );
+		Assert.Equal( 5.04f, touch.rb.velocity.x, 2 );
 	}
 
 	[Fact]
