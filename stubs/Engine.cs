@@ -1,6 +1,7 @@
 // Stand-in for the Unity player loop: one call runs a frame (Awake, Start, a FixedUpdate and a plain
-// velocity step for non-kinematic rigidbodies for each fixed time step due, Update, coroutines, OnGUI, end of frame, then the
-// destroys and the scene load asked for during the frame). Also Instantiate's copy and scene loads.
+// velocity step for non-kinematic rigidbodies for each fixed time step due, Update, coroutines,
+// OnGUI, end of frame, then the destroys and the scene load asked for during the frame). Also
+// Instantiate's copy and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
