@@ -81,7 +81,7 @@ public static class ExtensionMethods {
 			throw new ArgumentException( "Invalid conversion: char ('" + c + "') to int (" + crashInfo + ")" );
 		}
 
-		return ( int )char.GetNumericValue( c );
+		return result;
 
 	}
 
@@ -276,39 +276,31 @@ public static class ExtensionMethods {
 
 	public static void EnableComponents<T>( this GameObject go ) where T : Component {
 		Component[] comps = go.GetComponents( typeof( T ) );
-		Behaviour[] behaviours = new Behaviour[comps.Length];
 		for( int i = 0; i < comps.Length; i++ ) {
 			// This requires T's components to derive from Behaviour; for any other component the
-			// cast yields null and the next line throws.
-			behaviours[i] = comps[i] as Behaviour;
-			behaviours[i].enabled = true;
+			// cast yields null and setting enabled throws.
+			( comps[i] as Behaviour ).enabled = true;
 		}
 	}
 
 	public static void EnableComponents<T>( this Component comp ) where T : Component {
 		Component[] comps = comp.GetComponents( typeof( T ) );
-		Behaviour[] behaviours = new Behaviour[comps.Length];
 		for( int i = 0; i < comps.Length; i++ ) {
-			behaviours[i] = comps[i] as Behaviour;
-			behaviours[i].enabled = true;
+			( comps[i] as Behaviour ).enabled = true;
 		}
 	}
 
 	public static void DisableComponents<T>( this GameObject go ) where T : Component {
 		Component[] comps = go.GetComponents( typeof( T ) );
-		Behaviour[] behaviours = new Behaviour[comps.Length];
 		for( int i = 0; i < comps.Length; i++ ) {
-			behaviours[i] = comps[i] as Behaviour;
-			behaviours[i].enabled = false;
+			( comps[i] as Behaviour ).enabled = false;
 		}
 	}
 
 	public static void DisableComponents<T>( this Component comp ) where T : Component {
 		Component[] comps = comp.GetComponents( typeof( T ) );
-		Behaviour[] behaviours = new Behaviour[comps.Length];
 		for( int i = 0; i < comps.Length; i++ ) {
-			behaviours[i] = comps[i] as Behaviour;
-			behaviours[i].enabled = false;
+			( comps[i] as Behaviour ).enabled = false;
 		}
 	}
 
