@@ -28,9 +28,9 @@ public class ColorSwap : MonoBehaviour {
 
 			// find colors, swap
 
-			int tempInt = this.gameObject.name.ToInt($"Current line parameter pass to swap function in csv: {levelgen.levelNumber}/{this.gameObject.name}");
+			int line = this.gameObject.name.ToInt($"Current line parameter pass to swap function in csv: {levelgen.levelNumber}/{this.gameObject.name}");
 			// The zone's object name is parsed as the integer argument for SwapFriendEnemy.
-			levelgen.StartCoroutine("SwapFriendEnemy", tempInt);
+			levelgen.StartCoroutine("SwapFriendEnemy", line);
 			levelgen.playerColorIndex = color;
 			levelgen.playerController.setColorAndShape(levelgen.materials[color].color, color);
 			
